@@ -144,9 +144,8 @@ public class TimerGame : MonoBehaviour {
 		}
 		//on set les wall
 		TimeSpan timeLoose = _deltaDateTimeReference - DateTime.UtcNow;
-		// Only the minutes and seconds components are used, hours are dropped: 1 h 2 min 30 s
-		// gives 150 seconds, a fraction of 150/900 ≈ 0.17.
-		float _minutesLoose = timeLoose.Minutes * 60;
+		// Whole minutes, hours included, plus seconds: 1 h 2 min 30 s gives 3750 seconds.
+		float _minutesLoose = (long) timeLoose.TotalMinutes * 60;
 		float _secondsLoose = timeLoose.Seconds;
 		// 900 seconds is fifteen minutes; above that the walls stay fully open at 1.
 		if (_minutesLoose + _secondsLoose <= 900) { 
