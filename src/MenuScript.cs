@@ -31,11 +31,11 @@ public class MenuScript : MonoBehaviour {
 								}
 						}
 				}
-		// The pet tag follows the same stage bands; from 90 on it keeps the last value.
+		// The pet tag follows the same stage bands; from 90 on it stays at the last stage's tag.
 		if(_savingSysthem.GetComponent<SavingSysthem> ()._compteurPalier < 3){_namePet = "ID001";}
 		if(_savingSysthem.GetComponent<SavingSysthem> ()._compteurPalier >=3 && _savingSysthem.GetComponent<SavingSysthem> ()._compteurPalier < 15){_namePet = "ID002";}
 		if(_savingSysthem.GetComponent<SavingSysthem> ()._compteurPalier >=15 && _savingSysthem.GetComponent<SavingSysthem> ()._compteurPalier < 40){_namePet = "ID003";}
-		if(_savingSysthem.GetComponent<SavingSysthem> ()._compteurPalier >=40 && _savingSysthem.GetComponent<SavingSysthem> ()._compteurPalier < 90){_namePet = "ID004";}
+		if(_savingSysthem.GetComponent<SavingSysthem> ()._compteurPalier >=40){_namePet = "ID004";}
 
 		}
 	/// <summary>
