@@ -39,8 +39,7 @@ public class AudioMusic : MonoBehaviour {
 		// is active, since StartGame loads Share right after the increment.
 		if (GetComponent<SavingSysthem> ()._compteurPalier == 3 ) {
 						if (!_playedEvolve1) {
-								Scene currentScene = SceneManager.GetActiveScene (); 
-								if (currentScene.name == "Share") {
+								if (scene.name == "Share") {
 										_evolveSound.Play ();
 										_playedEvolve1 = true;
 								}
@@ -48,8 +47,7 @@ public class AudioMusic : MonoBehaviour {
 		}
 		if (GetComponent<SavingSysthem> ()._compteurPalier == 15) {
 				if(!_playedEvolve2){
-						Scene currentScene = SceneManager.GetActiveScene (); 
-						if(currentScene.name == "Share"){
+						if(scene.name == "Share"){
 								_evolveSound.Play ();
 								_playedEvolve2 = true;
 						}
@@ -57,8 +55,7 @@ public class AudioMusic : MonoBehaviour {
 		}
 		if ( GetComponent<SavingSysthem> ()._compteurPalier == 40) {
 				if(!_playedEvolve3){
-						Scene currentScene = SceneManager.GetActiveScene (); 
-						if(currentScene.name == "Share"){
+						if(scene.name == "Share"){
 								_evolveSound.Play ();
 								_playedEvolve3 = true;
 						}
@@ -67,8 +64,7 @@ public class AudioMusic : MonoBehaviour {
 		//Win
 		if ( GetComponent<SavingSysthem> ()._compteurPalier == 90 ) {
 			if(!_playedEvolve5){
-				Scene currentScene = SceneManager.GetActiveScene (); 
-				if(currentScene.name == "Win"){
+				if(scene.name == "Win"){
 					_winSound.Play ();
 					_playedEvolve5 = true;
 				}

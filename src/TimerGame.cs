@@ -78,10 +78,9 @@ public class TimerGame : MonoBehaviour {
 			_reloadCanvasInfo = true;
 		}
 		
-		Scene scene2 = SceneManager.GetActiveScene (); 
 		// Walls move left and right from plus or minus 270 by up to 480 units as the fraction goes
 		// from 0 to 1.
-		if(scene2.name == "Menu" || scene.name == "Share") {
+		if(scene.name == "Menu" || scene.name == "Share") {
 			_WallLeft.GetComponent<RectTransform>().anchoredPosition = new Vector3(-480 * _positionnerLeft - 270 ,55, 0);
 			_WallRight.GetComponent<RectTransform>().anchoredPosition = new Vector3(480 * _positionnerRight + 270 ,55, 0);
 		}
@@ -122,8 +121,7 @@ public class TimerGame : MonoBehaviour {
 			GetComponent<SavingSysthem> ()._deltaTimeReference = _deltaDateTimeReference;
 		}
 		//on implemente les   text a la main
-		Scene scene3 = SceneManager.GetActiveScene (); 
-		if(scene3.name == "Menu" || scene.name == "Share") {
+		if(scene.name == "Menu" || scene.name == "Share") {
 			// The remaining time shows as a TimeSpan string and turns negative once the deadline
 			// passes.
 			_TimerAffichage.text = (_deltaDateTimeReference - DateTime.UtcNow).ToString ();
