@@ -3,11 +3,7 @@ using UnityEngine;
 public class AnimatorCharacter : MonoBehaviour {
 
 	private GameObject _savingSystem;
-	/// <summary>
-	/// Overwritten in Start with the Animator on this object, so the instance created here is not
-	/// the one played.
-	/// </summary>
-	private Animator _myAnimator = new Animator ();
+	private Animator _myAnimator;
 
 	void Start () {
 		_myAnimator = GetComponent<Animator> ();
